@@ -51,24 +51,26 @@ namespace STAR
         /// to store data in output parameters.</param>
         protected override void SolveInstance(IGH_DataAccess DA)
         {
+            List<ParticleAtr> particle = new List<ParticleAtr>();
+            DA.GetDataList<ParticleAtr>(0, particle);
             List<bool> remove = new List<bool>();
             // The pattern is matched to stars by index and is not repeated to fill the list.
             DA.GetDataList<bool>(1, remove);
 
             // Walking from the end means RemoveAt only shifts items that have already been
             // checked, so each remaining index still matches its pattern entry.
-            for(int i = part.icle.Count - 1; i >= 0; i--)
+            for(int i = particle.Count - 1; i >= 0; i--)
             {
                 // Stars past the end of the pattern have no entry, so they are kept.
                 if (i < remove.Count && !remove[i]) 
                 {
-                    part.icle.RemoveAt(i);
+                    particle.RemoveAt(i);
                 }
                 
             }
 
             // The surviving stars keep their original relative order.
-            DA.SetDataList(0, part.icle);
+            DA.SetDataList(0, particle);
         }
 
         /// <summary>

@@ -35,8 +35,7 @@ namespace com.idcard.data
 			System.DateTime thaiDate = System.DateTime.ParseExact(date, "yyyyMMdd", culture);
 			
 			int year = thaiDate.Year;
-			// Buddhist era year minus 543 gives the Gregorian year, e.g. 2530 becomes 1987.
-			year -= 543;
+			// The Buddhist calendar has already turned the era year into the Gregorian one, e.g. 2530 into 1987.
 			System.DateTime engDate = new System.DateTime(year, thaiDate.Month, thaiDate.Day);
 			return engDate;
 		}
