@@ -62,10 +62,18 @@ public class StarTests
     }
 
     [Fact]
+    public void SimplexNoiseGivesIndex3AndTheFactor()
+    {
+        Noise noise = (Noise)new SimplexNoise().Solve(0.3)[0];
+
+        Assert.Equal(3, noise.index);
+        Assert.Equal(0.3, noise.factor);
+    }
+
+    [Fact]
     public void EnvironmentTakesBoundaryAndSimplexNoise()
     {
         Noise noise = (Noise)new SimplexNoise().Solve(0.3)[0];
-        Assert.Equal(3, noise.index);
 
         StarEnvironment env = Env(new Vector3d(), Box, noise);
 
