@@ -19,10 +19,11 @@ static class CardReader
     /// <summary>The sample's fields in the 12M layout: block 1 with version 0001, block 0 with version 0002 and a short address.</summary>
     public static CardImage TwelveM(string address)
     {
-        byte[] fields = (byte[])Sample().Blocks[0].Clone();
+        CardImage sample = Sample();
+        byte[] fields = sample.Blocks[0];
         Encoding.ASCII.GetBytes("0001").CopyTo(fields, 0);
         byte[] block0 = Encoding.ASCII.GetBytes("0002").Concat(Thai.GetBytes(address.PadRight(150))).ToArray();
-        return new CardImage(Sample().Atr, block0, fields);
+        return new CardImage(sample.Atr, block0, fields);
     }
 
     public static Card Insert(CardImage image)

@@ -30,11 +30,13 @@ public class CardTests
         Card card = CardReader.Insert(CardReader.Sample());
         ThaiCardSession session = SmartCard.initThaiCardMOIApplet();
         session.getCardNative().Disconnect(DISCONNECT.Unpower);
+        ThaiCardData data = ThaiCardFactory.getCardDataReader();
+        ((ThaiCardData26MImpl)data).close();
+        CardReader.Remove(card);
 
         Assert.Equal("0003", session.getCardVersionNumber());
         Assert.Equal("3b6800004944434152443031", session.getATR());
-        CardReader.Remove(card);
-        Assert.IsType<ThaiCardData26MImpl>(WithCard(CardReader.Sample(), data => data));
+        Assert.IsType<ThaiCardData26MImpl>(data);
     }
 
     [Fact]

@@ -65,19 +65,24 @@ namespace GemCard
             return context;
         }
 
+        /// <summary>True where PC/SC lists no reader; any other failure throws.</summary>
+        private static bool NoReaders(IntPtr result)
+        {
+            if ((uint)result.ToInt64() == NoReadersAvailable)
+                return true;
+            Check(result, "SCardListReaders");
+            return false;
+        }
+
         /// <summary>The readers PC/SC lists, or null where it lists none.</summary>
         public string[] ListReaders()
         {
             IntPtr length = IntPtr.Zero;
-            IntPtr result = SCardListReaders(Context(), null, null, ref length);
-            if ((uint)result.ToInt64() == NoReadersAvailable)
+            if (NoReaders(SCardListReaders(Context(), null, null, ref length)))
                 return null;
-            Check(result, "SCardListReaders");
             byte[] names = new byte[length.ToInt64()];
-            result = SCardListReaders(Context(), null, names, ref length);
-            if ((uint)result.ToInt64() == NoReadersAvailable)
+            if (NoReaders(SCardListReaders(Context(), null, names, ref length)))
                 return null;
-            Check(result, "SCardListReaders");
             return Encoding.ASCII.GetString(names, 0, (int)length.ToInt64()).Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
