@@ -17,16 +17,16 @@ public class StarTests
         return (StarEnvironment)new SwarmuntitledPluginComponent().Solve(1.0, force, boundary, noise)[0];
     }
 
-    static ParticleAtr Properties(int lifeSpan)
+    static ParticleAtr Properties(int lifeSpan, object init = null)
     {
-        return (ParticleAtr)new ParticleAttribute().Solve(lifeSpan, null)[0];
+        return (ParticleAtr)new ParticleAttribute().Solve(lifeSpan, init)[0];
     }
 
     /// <summary>Solves BigBang once: environment, properties, maximum, speed, emitter, attractors, reset.</summary>
     static List<ParticleAtr> Step(Bigbang bigBang, StarEnvironment env, int lifeSpan = 100, int max = 1, double speed = 0,
-        object emitter = null, List<Point3d> attractors = null, bool reset = false)
+        object emitter = null, List<Point3d> attractors = null, bool reset = false, object init = null)
     {
-        object stars = bigBang.Solve(env, Properties(lifeSpan), max, speed, emitter, attractors, null, reset)[0];
+        object stars = bigBang.Solve(env, Properties(lifeSpan, init), max, speed, emitter, attractors, null, reset)[0];
         return ((List<object>)stars).Cast<ParticleAtr>().ToList();
     }
 
@@ -133,6 +133,27 @@ public class StarTests
 
         Assert.Equal(point, Step(new Bigbang(), env, emitter: source)[0].History[0]);
         Assert.Equal(new Point3d(0, 0, 0), Step(new Bigbang(), env)[0].History[0]);
+    }
+
+    [Fact]
+    public void BigBangStartsStarsWithAVelocityBetweenTheInitiatorBounds()
+    {
+        StarEnvironment env = Env(new Vector3d());
+        object source = new PointEmitingSource().Solve(new List<Point3d> { new Point3d(1, 1, 1) })[0];
+        Vector3d max = new Vector3d(0.3, 0.2, 1), min = new Vector3d(-0.3, 0, 1);
+
+        List<ParticleAtr> stars = Step(new Bigbang(), env, max: 4, emitter: source, init: new IPA().Solve(max, min)[0]);
+        ParticleAtr star = Step(new Bigbang(), env, init: new IPA().Solve(max, max)[0]).Single();
+
+        Assert.Equal(4, stars.Count);
+        Assert.All(stars, s =>
+        {
+            Assert.InRange(s.Vel.X, min.X, max.X);
+            Assert.InRange(s.Vel.Y, min.Y, max.Y);
+            Assert.InRange(s.Vel.Z, min.Z, max.Z);
+            Assert.Equal(new Point3d(1, 1, 1) + s.Vel, s.History.Last());
+        });
+        Assert.Equal(max, star.Vel);
     }
 
     [Fact]

@@ -159,6 +159,8 @@ namespace STAR
 
                     ListParticle.Add(p2);
                 }
+                // A new particle starts with a velocity drawn on each axis between MinAcc and MaxAcc.
+                ListParticle[ListParticle.Count - 1].Vel = new Vector3d(sAtr.MinAcc.X + rnd.NextDouble() * (sAtr.MaxAcc.X - sAtr.MinAcc.X), sAtr.MinAcc.Y + rnd.NextDouble() * (sAtr.MaxAcc.Y - sAtr.MinAcc.Y), sAtr.MinAcc.Z + rnd.NextDouble() * (sAtr.MaxAcc.Z - sAtr.MinAcc.Z));
 
             }
 

@@ -11,7 +11,8 @@ using System.Drawing;
 namespace STAR
 {
     /// <summary>
-    /// Builds the ParticleAtr template whose LifeSpan sets how many steps each particle lives.
+    /// Builds the ParticleAtr template whose LifeSpan sets how many steps each particle lives
+    /// and whose MinAcc and MaxAcc bound each new particle's start velocity.
     /// </summary>
     public class ParticleAttribute : GH_Component
     {
@@ -67,7 +68,7 @@ namespace STAR
             atr.LifeSpan = LifeSpan;
             atr.Age = 0;
             // The History list and velocity start empty, while the solver creates its own
-            // particles and only reads LifeSpan from here.
+            // particles and reads LifeSpan and the start acceleration bounds from here.
             atr.History = History;
             atr.MaxAcc = MaxA;
             atr.MinAcc = MinA;
