@@ -193,6 +193,10 @@ public class StarTests
 
         // Mean of 1/4 up and 1/2 down.
         Assert.Equal(-0.125, star.History[1].Z, 12);
+
+        // A star on an attractor gets no pull from it: the mean of none and 1/4 up.
+        attractors = new List<Point3d> { new Point3d(0, 0, 0), new Point3d(0, 0, 4) };
+        Assert.Equal(0.125, Step(new Bigbang(), Env(new Vector3d()), attractors: attractors).Single().History[1].Z, 12);
     }
 
     [Fact]

@@ -188,9 +188,8 @@ namespace STAR
                     if (env.NoiseIndex == 1)
                     {
                         ListParticle[i].Vel += env.Forces;
-                        // A new Random per particle is time-seeded, so particles in one step can
-                        // draw the same offsets.
-                        Random rR = new Random();
+                        // The step's one generator, so each particle draws its own offsets.
+                        Random rR = rnd;
                         ListParticle[i].Vel += new Vector3d(rR.NextDouble() * 2 - 1, rR.NextDouble() * 2 - 1, rR.NextDouble() * 2 - 1) * env.NoiseFactor;
                     }
                     if (env.NoiseIndex == 3)
@@ -212,9 +211,9 @@ namespace STAR
 
                         for (int j = 0; j < Attractorpts.Count; j++)
                         {
-                            // A particle sitting on an attractor gives Dis zero, and the division
-                            // yields non-finite values.
+                            // A particle sitting on an attractor gets no pull from it.
                             double Dis = CurrentP.DistanceTo(Attractorpts[j]);
+                            if (Dis == 0) continue;
                             Vector3d V = Attractorpts[j] - CurrentP;
                             V.Unitize();
                             // Unit direction divided by distance, so the pull falls off as 1/d: a

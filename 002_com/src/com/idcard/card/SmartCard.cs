@@ -73,6 +73,7 @@ namespace com.idcard.card
 				}
 			}
 			catch (System.Exception e) {
+				iCard.Disconnect(DISCONNECT.Unpower);
 				throw e;
 			}
 			finally {
