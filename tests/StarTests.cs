@@ -14,7 +14,7 @@ public class StarTests
 
     static StarEnvironment Env(Vector3d force, Brep boundary = null, Noise noise = null)
     {
-        return (StarEnvironment)new SwarmuntitledPluginComponent().Solve(1.0, force, boundary, noise)[0];
+        return (StarEnvironment)new EnvironmentComponent().Solve(1.0, force, boundary, noise)[0];
     }
 
     static ParticleAtr Properties(int lifeSpan, object init = null)
@@ -53,7 +53,7 @@ public class StarTests
     [Fact]
     public void EnvironmentScalesTheForceByDensityAndTakesNoiseDefaultsWithoutBoundary()
     {
-        StarEnvironment env = (StarEnvironment)new SwarmuntitledPluginComponent().Solve(2.0, new Vector3d(0, 0, 1), null, null)[0];
+        StarEnvironment env = (StarEnvironment)new EnvironmentComponent().Solve(2.0, new Vector3d(0, 0, 1), null, null)[0];
 
         Assert.Equal(2, env.Forces.Z);
         Assert.False(env.isbrepconnect);

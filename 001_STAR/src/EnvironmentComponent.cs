@@ -13,12 +13,12 @@ namespace STAR
     /// <summary>
     /// Builds the Environment object the solver reads its forces, boundary and noise from.
     /// </summary>
-    public class SwarmuntitledPluginComponent : GH_Component
+    public class EnvironmentComponent : GH_Component
     {
         /// <summary>
-        /// Initializes a new instance of the SwarmuntitledPluginComponent class.
+        /// Initializes a new instance of the EnvironmentComponent class.
         /// </summary>
-        public SwarmuntitledPluginComponent()
+        public EnvironmentComponent()
             : base("Environment", "Environment", "Construct the main Environment", "Stella", "Environment")
         {
         }
