@@ -75,7 +75,7 @@ namespace STAR
             ParticleAtr sAtr = new ParticleAtr();
 
 
-            PointEmittingSource SourcePonit = new PointEmittingSource();
+            PointEmittingSource SourcePoint = new PointEmittingSource();
             List<Point3d> Spts = new List<Point3d>();
             List<Point3d> Attractorpts = new List<Point3d>();
 
@@ -106,9 +106,9 @@ namespace STAR
             DA.GetData(3, ref EmittingSpeed);
             DA.GetData(7, ref reset);
             // False when no emitter is connected; particles then start at the world origin.
-            bool isSPT = DA.GetData(4, ref SourcePonit);
+            bool isSPT = DA.GetData(4, ref SourcePoint);
 
-            Spts = SourcePonit.iPts;
+            Spts = SourcePoint.iPts;
             // Reset clears all particles but keeps tt, so the noise field does not restart.
             if (reset == true)
             {
@@ -189,8 +189,7 @@ namespace STAR
                     {
                         ListParticle[i].Vel += env.Forces;
                         // The step's one generator, so each particle draws its own offsets.
-                        Random rR = rnd;
-                        ListParticle[i].Vel += new Vector3d(rR.NextDouble() * 2 - 1, rR.NextDouble() * 2 - 1, rR.NextDouble() * 2 - 1) * env.NoiseFactor;
+                        ListParticle[i].Vel += new Vector3d(rnd.NextDouble() * 2 - 1, rnd.NextDouble() * 2 - 1, rnd.NextDouble() * 2 - 1) * env.NoiseFactor;
                     }
                     if (env.NoiseIndex == 3)
                     {
