@@ -108,8 +108,8 @@ namespace com.idcard.card
 		{
 			APDUResponse response=null;
 			try {
-				byte[] aid = {(byte)0xa0, (byte)0x00, 0x00, 0x00, (byte)0x54, 
-			             (byte)0x48, (byte)0x00, (byte)0x01 }; 			
+				byte[] aid = {0xa0, 0x00, 0x00, 0x00, 0x54, 
+			             0x48, 0x00, 0x01 }; 			
 				APDUParam selectFile = new APDUParam();
 				selectFile.Data = aid;
 				apduSelectAID.Update(selectFile);
@@ -292,8 +292,8 @@ namespace com.idcard.card
 		/// </summary>
 		/// <param name="data"></param>
 		public static byte[] trimJPEGBytes( byte[] data ) {
-			byte[] jpegHeader = {(byte) 0xff,(byte) 0xd8};
-			byte[] jpegEnd = {(byte) 0xff, (byte) 0xd9};
+			byte[] jpegHeader = {0xff,0xd8};
+			byte[] jpegEnd = {0xff, 0xd9};
 			int jpegStart=0;
 			// Check for jpeg header in the beginning
 			for ( jpegStart=0; jpegStart < data.Length-1;jpegStart++) {
